@@ -8,7 +8,6 @@ namespace RadioModel
     public partial class App : Application
     {
         public static NavigationPage TransitionNavigateMainPage { get; internal set; }
-        public static Views.MasterPage Master { get; internal set; }
 
         public App()
         {
@@ -40,6 +39,10 @@ namespace RadioModel
         protected override void OnStart()
         {
             Services.ThemeService.ChangeTheme();
+
+            // While no group of stations is loaded, the categories popup opens over the main page.
+            if (Services.RadioService.ShowGroup && !ViewModels.MainViewModel.GetInstance().IsGroupLoaded)
+                new Services.NavigationService().Navigate("CategoryPopup");
         }
 
         protected override void OnSleep()

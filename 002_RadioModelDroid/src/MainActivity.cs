@@ -2,11 +2,7 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 
-using Com.Google.Android.Gms.Ads;
 using Xamarin.Forms.Platform.Android;
 
 using Plugin.MediaManager;
@@ -34,6 +30,8 @@ namespace RadioModel.Droid
             // so playback never begins with the default ones.
             CrossMediaManager.Current.MediaNotificationManager = new OwnMediaNotificationManagerImplementation(Android.App.Application.Context, typeof(MediaPlayerService));
             CrossMediaManager.Current.VolumeManager = new OwnVolumeManagerImplementation();
+            // The shared code reaches this same player through DependencyService.
+            Xamarin.Forms.DependencyService.RegisterSingleton(CrossMediaManager.Current);
 
             CarouselView.FormsPlugin.Android.CarouselViewRenderer.Init();
 

@@ -2,7 +2,6 @@ using System;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Runtime;
 using Plugin.MediaManager;
 
 namespace RadioModel.Droid

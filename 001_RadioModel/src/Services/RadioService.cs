@@ -10,6 +10,7 @@ namespace RadioModel.Services
         public const string DescriptionApp = "Best All India Radio Fm and Stream";
         public const string LocalDBName = "Akashvani2DB";
         public const string HostingDBName = "RadioAIR";
+        public const string MailReport = "reports@example.com";
 
         #region Android
         public const string PackNameApp_Android = "com.peltaren.All_India_Radio_Online";
