@@ -55,6 +55,7 @@ namespace RadioModel.Tests
             LoadGroup("Regional");
             Assert.Equal(new[] { 1, 3, 6, 10 }, Main.LatestRadios.Select(r => r.RadioId));
             Assert.Contains("AIR Patna", Screen.Texts());
+            Assert.Contains("AIR FM Gold Delhi", Screen.Texts());
 
             Main.TextFilterRadio = "jAIPUR";
             Main.FilterRadiosCommand.Execute(null);

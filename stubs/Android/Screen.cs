@@ -1,5 +1,6 @@
 // Stand-in for the phone's screen (nothing is drawn here): what the shown page and the popups over
 // it would put on the screen, as text, and the user's taps and swipes on what shows a text.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Rg.Plugins.Popup.Services;
@@ -16,37 +17,31 @@ namespace Android
         // element around the text (a tap recognizer, or a list cell's command) runs.
         public static void Tap(string text)
         {
-            foreach (var element in Showing(text))
-                for (var e = element; e != null && !(e is Page); e = e.Parent)
-                {
-                    if (e is TextCell cell && cell.Command != null)
-                    {
-                        cell.Command.Execute(cell.CommandParameter);
-                        return;
-                    }
-                    var tap = (e as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
-                    if (tap != null)
-                    {
-                        tap.Command.Execute(tap.CommandParameter);
-                        return;
-                    }
-                }
-            throw new KeyNotFoundException("Nothing tappable shows " + text);
+            var tapped = Around(text).First(e => e is TextCell cell && cell.Command != null || Recognizer<TapGestureRecognizer>(e) != null);
+            if (tapped is TextCell tappedCell)
+                tappedCell.Command.Execute(tappedCell.CommandParameter);
+            else
+            {
+                var tap = Recognizer<TapGestureRecognizer>(tapped);
+                tap.Command.Execute(tap.CommandParameter);
+            }
         }
 
         public static void Swipe(string text, SwipeDirection direction)
         {
-            foreach (var element in Showing(text))
-                for (var e = element; e != null && !(e is Page); e = e.Parent)
-                {
-                    var swipe = (e as View)?.GestureRecognizers.OfType<SwipeGestureRecognizer>().FirstOrDefault(s => s.Direction.HasFlag(direction));
-                    if (swipe != null)
-                    {
-                        swipe.SendSwiped((View)e, direction);
-                        return;
-                    }
-                }
-            throw new KeyNotFoundException("Nothing swipeable shows " + text);
+            var swiped = Around(text).First(e => Recognizer<SwipeGestureRecognizer>(e, s => s.Direction.HasFlag(direction)) != null);
+            Recognizer<SwipeGestureRecognizer>(swiped, s => s.Direction.HasFlag(direction)).SendSwiped((View)swiped, direction);
+        }
+
+        static T Recognizer<T>(Element element, Func<T, bool> fits = null) where T : class, IGestureRecognizer =>
+            (element as View)?.GestureRecognizers.OfType<T>().FirstOrDefault(fits ?? (r => true));
+
+        // The elements that show the text, top-most page first, each followed by its ancestors.
+        static IEnumerable<Element> Around(string text)
+        {
+            foreach (var shown in Showing(text))
+                for (var e = shown; e != null && !(e is Page); e = e.Parent)
+                    yield return e;
         }
 
         static IEnumerable<Element> Showing(string text) => Pages().Reverse().SelectMany(p => Shown(p).Where(e => Text(e) == text));
