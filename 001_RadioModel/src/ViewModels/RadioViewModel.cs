@@ -46,6 +46,8 @@ namespace RadioModel.ViewModels
         #region Properties
         static IMediaManager Player => MediaManagerService.MediaManager;
 
+        bool IsThisRadio => mediaFile != null && Player.CurrentFile == mediaFile;
+
         public bool RadioSelected
         {
             get => radioSelected;
@@ -281,17 +283,15 @@ namespace RadioModel.ViewModels
         /// </summary>
         async void OnPlayerStatusChanged(object sender, StatusChangedEventArgs e)
         {
-            var isThisRadio = mediaFile != null && Player.CurrentFile == mediaFile;
-            IsLoadingRadio = isThisRadio && e.Status == MediaPlayerStatus.Loading;
-            IsPlayingRadio = isThisRadio && e.Status == MediaPlayerStatus.Playing;
-            if (isThisRadio && e.Status == MediaPlayerStatus.Failed)
+            IsLoadingRadio = IsThisRadio && e.Status == MediaPlayerStatus.Loading;
+            IsPlayingRadio = IsThisRadio && e.Status == MediaPlayerStatus.Playing;
+            if (IsThisRadio && e.Status == MediaPlayerStatus.Failed)
                 await dialogService.ShowMessage(RadioName, translate.TraslateText("Text_Message_PlayError"));
         }
 
         void ResumeAudioAction()
         {
-            var isThisRadio = mediaFile != null && Player.CurrentFile == mediaFile;
-            if (isThisRadio && (Player.Status == MediaPlayerStatus.Playing || Player.Status == MediaPlayerStatus.Paused))
+            if (IsThisRadio && (Player.Status == MediaPlayerStatus.Playing || Player.Status == MediaPlayerStatus.Paused))
                 Player.PlayPause();
             else
                 PlayAudio();
@@ -299,7 +299,7 @@ namespace RadioModel.ViewModels
 
         void StopAudioAction()
         {
-            if (mediaFile != null && Player.CurrentFile == mediaFile)
+            if (IsThisRadio)
                 Player.Stop();
         }
 
