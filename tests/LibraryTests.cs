@@ -56,6 +56,13 @@ namespace RadioModel.Tests
         }
 
         [Fact]
+        public void Station_names_over_the_limit_are_cut_to_it_with_an_ellipsis()
+        {
+            Assert.Equal("Radio M...", RadioService.ShortNameRadio("Radio Mirchi FM", 10));
+            Assert.Equal("AIR Patna", RadioService.ShortNameRadio("AIR Patna", 10));
+        }
+
+        [Fact]
         public void Recording_an_unreachable_stream_is_reported_and_nothing_is_saved()
         {
             LoadGroup("Regional");

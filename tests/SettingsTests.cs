@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Android;
 using RadioModel.Services;
@@ -53,6 +54,25 @@ namespace RadioModel.Tests
             Assert.IsType<MainPage>(Shown);
             Assert.Equal("== रेडियो", Screen.Texts()[0]);
             Assert.Equal("होम", Main.Menu[0].Title);
+        }
+
+        [Fact]
+        public void Until_a_language_is_chosen_the_devices_is_used_and_english_when_it_has_no_texts()
+        {
+            var device = CultureInfo.CurrentUICulture;
+            try
+            {
+                CultureInfo.CurrentUICulture = new CultureInfo("hi-IN");
+                Start();
+                Assert.Equal("== रेडियो", Screen.Texts()[0]);
+                CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
+                Start();
+                Assert.Equal("== Radios", Screen.Texts()[0]);
+            }
+            finally
+            {
+                CultureInfo.CurrentUICulture = device;
+            }
         }
     }
 }

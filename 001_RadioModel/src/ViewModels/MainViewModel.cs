@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Resources;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
@@ -64,13 +65,7 @@ namespace RadioModel.ViewModels
             set => Set(ref menu, value);
         }
 
-        /// <summary>
-        /// One entry per language the app's texts are translated into.
-        /// </summary>
-        public List<LanguageItemViewModel> Languages => languages ?? (languages = CultureInfo.GetCultures(CultureTypes.NeutralCultures)
-            .Where(c => c.Name != string.Empty && TranslateExtension.Resources.GetResourceSet(c, true, false) != null)
-            .Select(c => new LanguageItemViewModel { Language = c.NativeName, CodeISO6391 = c.TwoLetterISOLanguageName })
-            .ToList());
+        public List<LanguageItemViewModel> Languages => languages ?? (languages = LoadLanguages());
 
         public RadioViewModel SelectedRadio
         {
@@ -195,6 +190,19 @@ namespace RadioModel.ViewModels
                 ? radiosSource
                 : radiosSource.Where(r => r.RadioName.IndexOf(TextFilterRadio, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
             IsFilterRadios = FilterRadios.Count > 0;
+        }
+
+        /// <summary>
+        /// One entry per language the app's texts are in: English, the neutral texts, and each
+        /// language with texts of its own; a language read before without any has English's set.
+        /// </summary>
+        List<LanguageItemViewModel> LoadLanguages()
+        {
+            var english = TranslateExtension.Resources.GetResourceSet(CultureInfo.InvariantCulture, true, false);
+            return CultureInfo.GetCultures(CultureTypes.NeutralCultures)
+                .Where(c => c.Name == "en" || c.Name != string.Empty && TranslateExtension.Resources.GetResourceSet(c, true, false) is ResourceSet texts && texts != english)
+                .Select(c => new LanguageItemViewModel { Language = c.NativeName, CodeISO6391 = c.TwoLetterISOLanguageName })
+                .ToList();
         }
 
         public void LoadMenu()
