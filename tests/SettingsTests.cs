@@ -29,7 +29,7 @@ namespace RadioModel.Tests
 
             themes.ChangeThemeCommand.Execute(null);
             Assert.IsType<MainPage>(Shown);
-            Assert.Equal(ThemeService.Themes[0].ToolbarColor, Application.Current.Resources["ToolBarColor"]);
+            Assert.Equal(ThemeService.Themes[0].ToolbarColor, App.TransitionNavigateMainPage.BarBackgroundColor);
             Assert.Equal(Color.FromHex("#212121"), Application.Current.Resources["BackgroudColor"]);
             Start();
             Assert.Equal((0, 0), (Settings.Color, Settings.Style));
