@@ -25,6 +25,7 @@ namespace RadioModel.ViewModels
         MediaFile mediaFile;
         bool isPlaying;
         bool isShowingPosition;
+        int positionTimer;
         string currentTimeString = "00:00";
         string maxTimeString = "00:00";
         double sliderBarValue;
@@ -118,8 +119,10 @@ namespace RadioModel.ViewModels
                 await Player.Play(mediaFile);
             }
             IsPlaying = IsThisRecording && Player.Status == MediaPlayerStatus.Playing;
+            // One position timer at a time: the one of an earlier play ends at its next tick.
+            var timer = ++positionTimer;
             if (IsPlaying)
-                Device.StartTimer(TimeSpan.FromSeconds(1), ShowPosition);
+                Device.StartTimer(TimeSpan.FromSeconds(1), () => ShowPosition() && timer == positionTimer);
             ShowPosition();
         }
 
