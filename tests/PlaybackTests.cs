@@ -78,9 +78,13 @@ namespace RadioModel.Tests
             Assert.IsType<StreamPage>(Shown);
             Phone.Back();
             Until(() => lucknow.IsPlayingRadio);
+            var miniPlayer = (View)Shown.FindByName("miniPlayer");
             Screen.Swipe("AIR Lucknow", SwipeDirection.Right);
             Assert.False(Main.IsRadioOpen || lucknow.RadioSelected || lucknow.IsPlayingRadio);
             Assert.Null(Main.SelectedRadio);
+            // A second swipe that reached the bar while it slid out finds no station and does nothing.
+            miniPlayer.GestureRecognizers.OfType<SwipeGestureRecognizer>().First().SendSwiped(miniPlayer, SwipeDirection.Right);
+            Assert.False(Main.IsRadioOpen);
         }
 
         [Fact]

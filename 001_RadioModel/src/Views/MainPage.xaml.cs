@@ -50,6 +50,9 @@ namespace RadioModel.Views
 
 			// Runs after the slide-out animation so the bar fades off before IsRadioOpen hides it.
 			var selecredRadio = MainViewModel.GetInstance().SelectedRadio;
+			// A second swipe that came during the slide-out finds the station already closed.
+			if (selecredRadio == null)
+				return;
 
 			selecredRadio.CommandStopAudio.Execute(null);
 
