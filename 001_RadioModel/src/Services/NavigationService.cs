@@ -40,10 +40,10 @@ namespace RadioModel.Services
                     break;
                 case "WatchTvPage":
                     var packNameTv = RadioService.PackNameTv;
-                    var watchTviOpen = await DependencyService.Get<IShareService>().OpenTvApp(packNameTv);
+                    var watchTvOpen = await DependencyService.Get<IShareService>().OpenTvApp(packNameTv);
                     // When the TV app cannot be opened, the store page for the same package id is
                     // opened instead.
-                    if (!watchTviOpen )
+                    if (!watchTvOpen )
                         Device.OpenUri(new Uri($"https://play.google.com/store/apps/details?id={packNameTv}"));
                     break;
                 case "RadioPage":

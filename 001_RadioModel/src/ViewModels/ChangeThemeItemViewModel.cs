@@ -29,12 +29,12 @@ namespace RadioModel.ViewModels
         }
         async void ChangeThemeAction()
         {
-            var ChangeThemeViewModel = MainViewModel.GetInstance().ChangeTheme;
-            ChangeThemeViewModel.ColorSelected = this;
+            var changeTheme = MainViewModel.GetInstance().ChangeTheme;
+            changeTheme.ColorSelected = this;
 
             // Index 2 must exist in StyleList; the entry at that position shows the toolbar colour
             // preview of the chosen theme.
-            ChangeThemeViewModel.StyleList[2].ColorPreview = ToolbarColor;
+            changeTheme.StyleList[2].ColorPreview = ToolbarColor;
         }
     }
 }

@@ -49,12 +49,12 @@ namespace RadioModel.Views
 					miniPlayer.TranslateTo(-500, 0, 300, Easing.Linear));
 
 			// Runs after the slide-out animation so the bar fades off before IsRadioOpen hides it.
-			var selecredRadio = MainViewModel.GetInstance().SelectedRadio;
+			var selectedRadio = MainViewModel.GetInstance().SelectedRadio;
 			// A second swipe that came during the slide-out finds the station already closed.
-			if (selecredRadio == null)
+			if (selectedRadio == null)
 				return;
 
-			selecredRadio.CommandStopAudio.Execute(null);
+			selectedRadio.CommandStopAudio.Execute(null);
 
 			MainViewModel.GetInstance().Radios.Where(x => x.RadioId == MainViewModel.GetInstance().SelectedRadio?.RadioId).FirstOrDefault().RadioSelected = false;
 			MainViewModel.GetInstance().SelectedRadio = null;

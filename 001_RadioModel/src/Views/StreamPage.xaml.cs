@@ -16,12 +16,12 @@ namespace RadioModel.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            ViewModels.RadioViewModel LocalRadiooModel = ViewModels.MainViewModel.GetInstance().SelectedRadio;
-            if (LocalRadiooModel != null)
+            ViewModels.RadioViewModel radio = ViewModels.MainViewModel.GetInstance().SelectedRadio;
+            if (radio != null)
             {
                 // The XAML binds the slider's Value to Volume too; setting it here re-syncs the
                 // slider with the selected station each time the page is shown.
-                SliderVolume.Value = LocalRadiooModel.Volume;
+                SliderVolume.Value = radio.Volume;
             }
         }
     }
