@@ -73,13 +73,13 @@ namespace RadioModel.Services
                     await Navigate(new LanguagesPage());
                     break;
                 case "MenuPagePopup":
-                    await PushPopAsync(new MenuPopup());
+                    await PushPopupAsync(new MenuPopup());
                     break;
                 case "CategoryPopup":
-                    await PushPopAsync(new CategoryPopup());
+                    await PushPopupAsync(new CategoryPopup());
                     break;
                 case "PlayerRecordPopup":
-                    await PushPopAsync(new PlayerRecordPopup());
+                    await PushPopupAsync(new PlayerRecordPopup());
                     break;
             }
         }
@@ -99,7 +99,7 @@ namespace RadioModel.Services
             await App.TransitionNavigateMainPage.PopAsync(animate);
         }
 
-        static async Task PushPopAsync(PopupPage page, bool animate = true)
+        static async Task PushPopupAsync(PopupPage page, bool animate = true)
         {
             // Popups go on the popup stack of the application's main page, not on the transition
             // navigation stack used for pages.

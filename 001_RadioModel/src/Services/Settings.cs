@@ -26,13 +26,13 @@ namespace RadioModel.Services
         public static int Color
         {
             // Color reads as 5 and Style as 2 until a value is saved.
-            get => AppSettings.GetValueOrDefault(nameof(Color), (int)5);
+            get => AppSettings.GetValueOrDefault(nameof(Color), 5);
             set => AppSettings.AddOrUpdateValue(nameof(Color), value);
         }
 
         public static int Style
         {
-            get => AppSettings.GetValueOrDefault(nameof(Style), (int)2);
+            get => AppSettings.GetValueOrDefault(nameof(Style), 2);
             set => AppSettings.AddOrUpdateValue(nameof(Style), value);
         }
     }

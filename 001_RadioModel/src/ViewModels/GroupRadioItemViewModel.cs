@@ -33,10 +33,9 @@ namespace RadioModel.ViewModels
             mainViewModel.LoadRadiosCategory(Title);
             mainViewModel.IsGroupLoaded = true;
             mainViewModel.SubTitle = Title;
-            var navigationService = new NavigationService();
             // Closes the group popup once the main view model points at the new group; the
             // returned task is not awaited.
-            navigationService.PopPopupAsync(true);
+            new NavigationService().PopPopupAsync(true);
         }
     }
 }

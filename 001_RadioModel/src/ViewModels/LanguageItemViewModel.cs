@@ -53,7 +53,7 @@ namespace RadioModel.ViewModels
             MainViewModel.GetInstance().LoadMenu();
 
             // Replacing MainPage discards the current navigation stack.
-            Xamarin.Forms.Application.Current.MainPage = (Xamarin.Forms.Page)App.LoadMainPage();
+            Xamarin.Forms.Application.Current.MainPage = App.LoadMainPage();
         }
     }
 }

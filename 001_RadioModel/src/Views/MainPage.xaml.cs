@@ -25,8 +25,7 @@ namespace RadioModel.Views
 
 			if (RadioService.ShowGroup)
 			{
-				var navigacion = new NavigationService();
-				navigacion.Navigate("CategoryPopup");
+				new NavigationService().Navigate("CategoryPopup");
 			}
 
 			// Returning true always consumes the back press, so the app is never closed or popped
@@ -79,8 +78,7 @@ namespace RadioModel.Views
 			if (e.Direction == SwipeDirection.Left || e.Direction == SwipeDirection.Down || e.Direction == SwipeDirection.Right)
 				return;
 
-			var service = new NavigationService();
-			await service.Navigate("RadioPage");
+			await new NavigationService().Navigate("RadioPage");
 
 			// Restores the bar after navigating to the full player so it shows normally on return.
 			miniPlayer.TranslationY = 0;
