@@ -45,14 +45,14 @@ namespace RadioModel.Tests
             radio.CommandRecAudio.Execute(null);
             Assert.True(radio.IsRecordingAudio);
             var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Recordings");
-            Until(() => Directory.Exists(folder) && new FileInfo(Directory.GetFiles(folder).Single()).Length > 4000);
+            Until(() => Directory.Exists(folder) && Directory.GetFiles(folder).Any(f => new FileInfo(f).Length > 4000));
 
             radio.CommandRecAudio.Execute(null);
             Until(() => !radio.IsRecordingAudio && new DataService().GetAll<RadioRecorded>().Count == 1);
             var recorded = new DataService().GetAll<RadioRecorded>().Single();
             Assert.Equal((radio.RadioName, radio.RadioPicture), (recorded.RadioName, recorded.RadioPicture));
             Assert.StartsWith("AIR Lucknow ", recorded.RecName);
-            Assert.Equal(0, new FileInfo(recorded.RecPath).Length % StreamServer.Frame().Length);
+            Assert.Equal(StreamServer.Frame(), File.ReadAllBytes(recorded.RecPath).Take(StreamServer.Frame().Length));
         }
 
         [Fact]
@@ -70,7 +70,8 @@ namespace RadioModel.Tests
             radio.RadioStream = StreamServer.Unreachable();
             radio.CommandRecAudio.Execute(null);
 
-            Until(() => !radio.IsRecordingAudio);
+            Until(() => Phone.Dialogs.Count == 1);
+            Assert.False(radio.IsRecordingAudio);
             Assert.Equal("This station's stream can't be recorded right now.", LastDialog.Message);
             Assert.Empty(new DataService().GetAll<RadioRecorded>());
         }
